@@ -1,0 +1,12 @@
+using UnityEngine;
+using Facebook.Unity;
+
+public class FBManager : MonoBehaviour
+{
+    /// <summary>
+    /// Empty constructor. Unity creates MonoBehaviours itself, so no setup belongs here.
+    /// </summary>
+    public FBManager()
+    {
+    }
+}
