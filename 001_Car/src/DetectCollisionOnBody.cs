@@ -65,9 +65,9 @@ public class DetectCollisionOnBody : MonoBehaviour
         {
             // Example: at 0.375 of 0.75 seconds, drift is halfway between 1000 and the original
             // value.
+            elapsedTime += Time.deltaTime;
             carControl.SidewaysWheelFriction.drift = Mathf.Lerp(1000,originalDrift,elapsedTime/aTime);
             
-            elapsedTime += Time.deltaTime;
         }
     }
 

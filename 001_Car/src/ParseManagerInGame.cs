@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using MyHeroicHide;
 
 public class ParseManagerInGame : MonoBehaviour
 {

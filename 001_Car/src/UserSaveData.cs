@@ -1,5 +1,4 @@
 using UnityEngine;
-using MyHeroicHide;
 public class HeroicData : MonoBehaviour
 {
 

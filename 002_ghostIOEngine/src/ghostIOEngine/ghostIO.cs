@@ -72,12 +72,12 @@ namespace ghostIOEngine
         }
 
         /// <summary>
-        /// Only empties the list; the name map keeps indices into it, so readFromCache on an old
-        /// name can then go out of range.
+        /// Empties the list and the name map, so an old name no longer reads a later replay.
         /// </summary>
         public void clearCache()
         {
             writeCache.Clear();
+            replaysInCache.Clear();
         }
 
         public void saveReplayFromCache(string cacheName)

@@ -1,0 +1,6 @@
+/// <summary>
+/// The kind of an XP circle.
+/// </summary>
+public enum CircleType
+{
+}

@@ -1,0 +1,18 @@
+// Stand-in for the Unity engine (UnityEngine.Debug): see Object.cs.
+using System;
+
+namespace UnityEngine
+{
+    public static class Debug
+    {
+        public static void Log(object message)
+        {
+            Console.WriteLine(message);
+        }
+
+        public static void LogError(object message)
+        {
+            Console.WriteLine("Error: " + message);
+        }
+    }
+}
