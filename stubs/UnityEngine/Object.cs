@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine, written for this project's build and tests: only the members that
 // the project's code calls, each doing what the engine does in its plainest form.
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 
 namespace UnityEngine
@@ -55,13 +56,12 @@ namespace UnityEngine
 
         public static T FindObjectOfType<T>() where T : Object
         {
-            foreach (GameObject go in EngineHost.objects)
-            {
-                T found = go.activeInHierarchy ? go.GetComponent<T>() : null;
-                if (found != null)
-                    return found;
-            }
-            return null;
+            return FindObjectsOfType<T>().FirstOrDefault();
+        }
+
+        public static T[] FindObjectsOfType<T>() where T : Object
+        {
+            return EngineHost.objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components.OfType<T>()).ToArray();
         }
     }
 }
