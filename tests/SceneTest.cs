@@ -18,9 +18,11 @@ public abstract class SceneTest : IDisposable
         Time.fixedDeltaTime = 0.02f;
     }
 
-    public virtual void Dispose()
+    public void Dispose()
     {
         EngineHost.UnloadScene();
+        if (Directory.Exists(Application.persistentDataPath))
+            Directory.Delete(Application.persistentDataPath, true);
     }
 
     protected static void Frames(int count)

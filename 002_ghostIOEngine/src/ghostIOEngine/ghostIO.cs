@@ -184,7 +184,7 @@ namespace ghostIOEngine
         }
 
         /// <summary>
-        /// Matches by substring on the full path, so a name contained in another object's name also
+        /// Matches by substring on the file's name, so a name contained in another object's name also
         /// matches.
         /// </summary>
         public List<string> getAvailableGhosts(GameObject ghostedObject)
@@ -192,7 +192,7 @@ namespace ghostIOEngine
             List<string> find = new List<string>(Directory.GetFiles(dataPath + "/Ghosts", "*.ghst"));
             for (int i = find.Count - 1; i >= 0; i--)
             {
-                if (!find[i].Contains(ghostedObject.name))
+                if (!Path.GetFileName(find[i]).Contains(ghostedObject.name))
                     find.RemoveAt(i);
             }
             return find;
