@@ -18,7 +18,7 @@ public abstract class SceneTest : IDisposable
         Time.fixedDeltaTime = 0.02f;
     }
 
-    public void Dispose()
+    public virtual void Dispose()
     {
         EngineHost.UnloadScene();
         if (Directory.Exists(Application.persistentDataPath))

@@ -40,7 +40,7 @@ public class DetectCollisionOnBody : MonoBehaviour
         {
             isColliding = false;
             flag = true;
-            savingDriftControl = true;
+            savingDriftControl = transform.tag == "BodyTrigger";
             
         }
     }
