@@ -17,7 +17,8 @@ namespace UnityEngine
         {
             frameCount++;
             Time.time += Time.deltaTime;
-            foreach (MonoBehaviour b in Live())
+            MonoBehaviour[] behaviours = Object.FindObjectsOfType<MonoBehaviour>();
+            foreach (MonoBehaviour b in behaviours)
             {
                 if (!b.started && b.live)
                 {
@@ -25,11 +26,11 @@ namespace UnityEngine
                     b.Send("Start");
                 }
             }
-            Run("FixedUpdate");
-            Run("Update");
-            foreach (MonoBehaviour b in Live())
+            Run(behaviours, "FixedUpdate");
+            Run(behaviours, "Update");
+            foreach (MonoBehaviour b in behaviours)
                 b.ResumeCoroutines();
-            Run("LateUpdate");
+            Run(behaviours, "LateUpdate");
         }
 
         /// <summary>
@@ -41,18 +42,13 @@ namespace UnityEngine
                 Object.Destroy(go);
         }
 
-        static void Run(string message)
+        static void Run(MonoBehaviour[] behaviours, string message)
         {
-            foreach (MonoBehaviour b in Live())
+            foreach (MonoBehaviour b in behaviours)
             {
                 if (b.live && b.started)
                     b.Send(message);
             }
-        }
-
-        static List<MonoBehaviour> Live()
-        {
-            return objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components.OfType<MonoBehaviour>()).ToList();
         }
     }
 }
