@@ -8,17 +8,6 @@ namespace UnityEngine
         public bool enabled
         {
             get { return isEnabled; }
-            set
-            {
-                isEnabled = value;
-                MonoBehaviour b = this as MonoBehaviour;
-                if (b == null)
-                    return;
-                if (value && gameObject.activeInHierarchy)
-                    b.Activate();
-                else if (!value)
-                    b.Deactivate();
-            }
         }
 
         public bool isActiveAndEnabled

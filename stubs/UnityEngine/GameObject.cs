@@ -11,10 +11,6 @@ namespace UnityEngine
         bool active = true;
         public string tag = "Untagged";
 
-        public GameObject() : this("New Game Object")
-        {
-        }
-
         /// <summary>
         /// A RectTransform among the components takes the place of the Transform, as on UI objects.
         /// </summary>

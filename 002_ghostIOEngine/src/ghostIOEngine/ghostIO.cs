@@ -173,7 +173,8 @@ namespace ghostIOEngine
         private void saveDone(string name, int count, ghostSerializer _serInst)
         {
             _serInst.onStreamSaved -= this.saveDone;
-            _tmp.Add(name);
+            lock (_tmp)
+                _tmp.Add(name);
             // count equals the highest index, e.g. 3 objects finish when writer 2 reports.
             if (count == writeFileNr)
             {
