@@ -5,7 +5,7 @@ namespace UnityEngine.UI
     {
         public bool IsActive()
         {
-            return isActiveAndEnabled;
+            return gameObject.activeInHierarchy;
         }
     }
 }

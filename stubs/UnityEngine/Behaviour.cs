@@ -3,16 +3,5 @@ namespace UnityEngine
 {
     public class Behaviour : Component
     {
-        bool isEnabled = true;
-
-        public bool enabled
-        {
-            get { return isEnabled; }
-        }
-
-        public bool isActiveAndEnabled
-        {
-            get { return isEnabled && gameObject.activeInHierarchy; }
-        }
     }
 }

@@ -68,7 +68,7 @@ namespace UnityEngine
                 awoken = true;
                 Send("Awake");
             }
-            if (!live && enabled && gameObject.activeInHierarchy)
+            if (!live && gameObject.activeInHierarchy)
             {
                 live = true;
                 Send("OnEnable");
