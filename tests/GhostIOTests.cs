@@ -39,14 +39,13 @@ public class GhostIOTests : SceneTest
         io.cacheReplay(name, objs.Length, objs, objs.Select(Record).ToArray(), objs.Select(o => o.name).ToArray(), Step, Fixed);
     }
 
-    // The save is reported when the last writer ends; the others may still be writing.
     static List<string> Save(ghostIO io, string name, params GameObject[] objs)
     {
         string saved = null;
         io.onSaved += n => saved = n;
         Cache(io, name, objs);
         io.saveReplayFromCache(name);
-        Assert.True(SpinWait.SpinUntil(() => saved != null && io.getFileNames().Count == objs.Length, 5000));
+        Assert.True(SpinWait.SpinUntil(() => saved != null, 5000));
         Assert.Equal(name, saved);
         return io.getFileNames();
     }
@@ -67,8 +66,7 @@ public class GhostIOTests : SceneTest
         string loaded = null;
         io.onLoad += n => loaded = n;
         io.loadToCacheFromFile(io.dataPath + "/Ghosts/best.ghst", files.ToArray(), objects);
-        // onLoad comes with the last index; the other tracks may still be reading.
-        Assert.True(SpinWait.SpinUntil(() => loaded != null && io.readFromCache(loaded).tracedMovements.All(t => t != null), 5000));
+        Assert.True(SpinWait.SpinUntil(() => loaded != null, 5000));
         Assert.Equal("best", loaded);
         return io.readFromCache("best");
     }
@@ -93,18 +91,40 @@ public class GhostIOTests : SceneTest
         SameTrack(Record(truck), replay.tracedMovements[0]);
         Assert.Equal(Step, replay.skipStep);
         Assert.Equal(Fixed, replay.fixedTime);
+        // The loader has closed the file, so it can be opened alone.
+        new FileStream(files[0], FileMode.Open, FileAccess.ReadWrite, FileShare.None).Close();
     }
 
     [Fact]
-    public void ListsTheGhostFilesOfTheGhostsFolder()
+    public void SaveAndLoadAreReportedOnceEveryFileIsDone()
     {
         ghostIO io = NewIO();
-        string ghosts = io.dataPath + "/Ghosts/";
-        foreach (string file in new[] { "lap_Car.ghst", "lap_Van.ghst", "notes.txt", "Files/_[name]Van.ghst" })
-            File.WriteAllText(ghosts + file, "");
-        Assert.Equal(new[] { ghosts + "lap_Car.ghst", ghosts + "lap_Van.ghst" }, io.getAvailableGhosts().OrderBy(f => f));
+        GameObject[] objs = { new GameObject("Truck"), new GameObject("Van") };
+        List<ghostStruct> longTrack = Enumerable.Repeat(new ghostStruct(objs[0].transform), 200000).ToList();
+        int savedFiles = 0;
+        io.onSaved += n => savedFiles = io.getFileNames().Count;
+        io.cacheReplay("lap", 2, objs, new[] { longTrack, Record(objs[1]) }, new[] { "Truck", "Van" }, Step, Fixed);
+        io.saveReplayFromCache("lap");
+        Assert.True(SpinWait.SpinUntil(() => savedFiles != 0, 5000));
+        Assert.Equal(2, savedFiles);
+
+        int loadedTracks = 0;
+        io.onLoad += n => loadedTracks = io.readFromCache(n).tracedMovements.Count(t => t != null);
+        io.loadToCacheFromFile("best.ghst", io.getFileNames().OrderBy(f => f.Contains("_[name]Van_")).ToArray(), objs);
+        Assert.True(SpinWait.SpinUntil(() => loadedTracks != 0, 5000));
+        Assert.Equal(2, loadedTracks);
+    }
+
+    [Fact]
+    public void ListsTheSavedGhostFiles()
+    {
+        ghostIO io = NewIO();
+        GameObject car = new GameObject("Car");
+        List<string> saved = Save(io, "lap", car, new GameObject("Van"));
+        File.WriteAllText(io.dataPath + "/Ghosts/Files/notes.txt", "");
+        Assert.Equal(saved.OrderBy(f => f), io.getAvailableGhosts().OrderBy(f => f));
         // The data path holds "Car" too; only the file's name counts.
-        Assert.Equal(new[] { ghosts + "lap_Car.ghst" }, io.getAvailableGhosts(new GameObject("Car")));
+        Assert.Equal(saved.Where(f => f.Contains("_[name]Car_")), io.getAvailableGhosts(car));
     }
 
     [Fact]

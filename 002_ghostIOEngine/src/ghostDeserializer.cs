@@ -35,6 +35,7 @@ public class ghostDeserializer : ghostThread
     {
         FileStream file = new FileStream(fileName, FileMode.Open);
         deserializedList = Deserialize(file);
+        file.Close();
         IsDone = true;
         Update();
     }

@@ -128,8 +128,7 @@ public class ghostMonitor : MonoBehaviour
 
     void Update()
     {
-        // ghostIO reports a save when its last writer finishes; the others may still be writing.
-        if (savingName != null && ioSaved && io.getFileNames().Count == io.readFromCache(savingName)._objectsCount)
+        if (savingName != null && ioSaved)
         {
             string file = io.dataPath + "/Ghosts/" + savingName + ".ghst";
             File.WriteAllLines(file, io.getFileNames());
@@ -138,7 +137,7 @@ public class ghostMonitor : MonoBehaviour
                 onFileSaved(file);
         }
         string loaded = ioLoaded;
-        if (loaded != null && io.readFromCache(loaded).tracedMovements.All(t => t != null))
+        if (loaded != null)
         {
             ioLoaded = null;
             if (onReplayLoaded != null)

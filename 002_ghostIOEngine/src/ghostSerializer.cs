@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 /// <summary>
-/// counter is the index set on the serializer, used by ghostIO to detect the last file.
+/// counter is the index set on the serializer.
 /// </summary>
 public delegate void streamSaved(string _name, int counter, ghostSerializer _serInst);
 

@@ -3,6 +3,7 @@ using UnityEngine;
 using System.IO;
 using System;
 using System.Globalization;
+using System.Threading;
 namespace ghostIOEngine
 {
     /// <summary>
@@ -87,9 +88,8 @@ namespace ghostIOEngine
             _cachedData = writeCache[replaysInCache[cacheName]];
             isLast = false;
             _tmp = new List<string>();
-            // Save is reported complete when the writer with the highest index finishes, not when
-            // all have finished.
-            writeFileNr = _cachedData._objectsCount-1;
+            // Counts down as writers finish; the save is reported when the last of them does.
+            writeFileNr = _cachedData._objectsCount;
             for (int i = 0; i < _cachedData._objectsCount; i++)
             {
                 WriteToFile(i, _cachedData.tracedMovements[i], _cachedData.tracedNamings[i], _cachedData.skipStep, _cachedData.fixedTime);
@@ -137,10 +137,10 @@ namespace ghostIOEngine
             readNamesCache = new string[filenames.Length];
             _readObjects = passedObjects;
             currentlyReadFile = getName(currFile);
-            // Completion is keyed to the last index arriving, not to every file being read.
+            // Counts down as files are read; the load is reported when the last of them is.
             readFileNr = filenames.Length;
             isDataDone = false;
-            for (int i = 0; i < readFileNr; i++)
+            for (int i = 0; i < filenames.Length; i++)
             {
                 ghostDeserializer _dSInstance = new ghostDeserializer();
                 _dSInstance.onStreamLoaded += this.onLoadCompleted;
@@ -155,11 +155,11 @@ namespace ghostIOEngine
             readNamesCache[counter] = getName(fileName);
             _structReadCache[counter] = readList;
             gD.onStreamLoaded -= this.onLoadCompleted;
-            if (counter == readFileNr - 1)
+            if (Interlocked.Decrement(ref readFileNr) == 0)
             {
                 isDataDone = false;
-                // Skip step and fixed time are taken from the last file only, on the assumption
-                // all files of one replay share them.
+                // Skip step and fixed time are taken from the file read last only, on the
+                // assumption all files of one replay share them.
                 writeCache.Add(new ghostCache(_readObjects.Length, _readObjects, _structReadCache, readNamesCache, getSkipStep(fileName), getFixedTime(fileName)));
                 replaysInCache[currentlyReadFile] = writeCache.Count - 1;
                 if(_eL!=null)
@@ -175,8 +175,7 @@ namespace ghostIOEngine
             _serInst.onStreamSaved -= this.saveDone;
             lock (_tmp)
                 _tmp.Add(name);
-            // count equals the highest index, e.g. 3 objects finish when writer 2 reports.
-            if (count == writeFileNr)
+            if (Interlocked.Decrement(ref writeFileNr) == 0)
             {
                 if (_eS != null)
                     _eS(currentlySavedCache);
@@ -190,7 +189,7 @@ namespace ghostIOEngine
         /// </summary>
         public List<string> getAvailableGhosts(GameObject ghostedObject)
         {
-            List<string> find = new List<string>(Directory.GetFiles(dataPath + "/Ghosts", "*.ghst"));
+            List<string> find = new List<string>(Directory.GetFiles(dataPath + "/Ghosts/Files", "*.ghst"));
             for (int i = find.Count - 1; i >= 0; i--)
             {
                 if (!Path.GetFileName(find[i]).Contains(ghostedObject.name))
@@ -201,7 +200,7 @@ namespace ghostIOEngine
 
         public List<string> getAvailableGhosts()
         {
-            List<string> find = new List<string>(Directory.GetFiles(dataPath + "/Ghosts", "*.ghst"));
+            List<string> find = new List<string>(Directory.GetFiles(dataPath + "/Ghosts/Files", "*.ghst"));
 
             return find;
         }
