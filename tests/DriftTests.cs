@@ -62,6 +62,7 @@ public class DriftTests : SceneTest
         Collider gate = Make.Add<Collider>("Gate");
         gate.tag = "CheckPoint";
         Frames(1);
+        edgeTrigger.SendMessage("OnTriggerEnter", wall);
         edgeTrigger.SendMessage("OnTriggerExit", wall);
         Frames(1);
         Assert.Equal(2.5f, friction.drift);
@@ -83,18 +84,23 @@ public class DriftTests : SceneTest
     }
 
     [Fact]
-    public void BodyContactEndsTheDriftInRedAndResetsTheMultiplier()
+    public void BodyContactEndsTheDriftInRedUnscoredAndResetsTheMultiplier()
     {
+        edgeTrigger.SendMessage("OnTriggerEnter", wall);
         Slide(3, 130);
         bodyTrigger.SendMessage("OnTriggerEnter", wall);
         Slide(3, 5);
         Assert.Equal("DRIFT +5,200", drift.text);
         Assert.Equal(new Color32(255, 0, 0, 255), (Color32)drift.color);
         Assert.Equal("", multiplier.text);
+        Slide(0, 15);
+        Assert.Equal("Drift: 0", total.text);
 
         bodyTrigger.SendMessage("OnTriggerExit", wall);
+        edgeTrigger.SendMessage("OnTriggerExit", wall);
         Slide(3, 50);
         Slide(0, 15);
         Assert.Equal("DRIFT +1,000", drift.text);
+        Assert.Equal(0, car.GetComponent<DriftDetector>().getTotalEdgeDrift());
     }
 }

@@ -48,6 +48,7 @@ public class MiniMapTests : SceneTest
         miniMap.minimumScaleRate = 0.8f;
         miniMap.maximumScaleRate = 1.2f;
         map.SetActive(true);
+        Assert.Equal("", Printed(() => Frames(1)));
 
         Near(10, 20, picture.rectTransform.anchoredPosition);
         Near(400, 500, picture.rectTransform.sizeDelta);

@@ -87,10 +87,10 @@ public class NitroTests : SceneTest
         nitro.GetComponent<NitroBoost>().AirTimeBonus = 0.5f;
         Frames(1);
         Image fill = slider.fillRect.GetComponent<Image>();
-        // 25 + 0.02 s * 2 + 0.5 * 8 of 50
-        Assert.Equal(0.5808f, slider.value, 4);
+        // 25 + 0.02 s * (2 + 0.5 * 8) of 50
+        Assert.Equal(0.5024f, slider.value, 4);
         Assert.Equal(NitroColorImages.bonusColorImage, fill.color);
-        Frames(10);
+        Frames(208);
         Assert.Equal(1f, slider.value);
         Assert.Equal(NitroColorImages.originalColorImage, fill.color);
     }

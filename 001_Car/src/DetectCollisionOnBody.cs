@@ -7,6 +7,7 @@ using UnityEngine;
 public class DetectCollisionOnBody : MonoBehaviour
 {
     bool isColliding;
+    int contacts;
     CarControl carControl;
     float originalDrift;
     bool savingDriftControl;
@@ -25,10 +26,14 @@ public class DetectCollisionOnBody : MonoBehaviour
 
     void OnTriggerEnter(Collider collision)
     {
+        if (collision.tag != "CheckPoint")
+        {
+            contacts++;
+        }
         if (collision.tag != "CheckPoint" && flag)
         {
             isColliding = true;
-            // flag stops isColliding being set again until the matching exit.
+            // flag stops isColliding being set again until the last collider leaves.
             flag = false;
         }
        
@@ -36,7 +41,7 @@ public class DetectCollisionOnBody : MonoBehaviour
 
     void OnTriggerExit(Collider collision)
     {
-        if (collision.tag != "CheckPoint")
+        if (collision.tag != "CheckPoint" && --contacts == 0)
         {
             isColliding = false;
             flag = true;

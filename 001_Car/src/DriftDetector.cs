@@ -141,8 +141,8 @@ public class DriftDetector : MonoBehaviour
             }
             else
             {
-                // Body contact ends the drift: counter, multiplier and edge counter reset, and the
-                // result shows in red.
+                // Body contact ends the drift: counter, time, multiplier and edge counter reset, and
+                // the result shows in red.
                 isDrifting = false;
                 driftCounter = 0;
                 if (!driftIsFinished)
@@ -152,6 +152,7 @@ public class DriftDetector : MonoBehaviour
                 }
                 driftTextMultiplier.text = string.Empty;
                 isDriftJustFinished = false;
+                driftTime = 0;
 
                 driftMultiplier = 1;
                 temp = 0;
@@ -309,11 +310,14 @@ public class DriftDetector : MonoBehaviour
     }
 
     /// <summary>
-    /// Clears the running edge counter and turns the label red; coins already banked are kept.
+    /// Clears the running edge counter and the coins not yet banked, and turns the label red; coins
+    /// already banked are kept.
     /// </summary>
     void edgeDriftFailed()
     {
         edgeDriftCounter = 0;
+        edgeDriftTime = 0;
+        flagbool = false;
         edgeTotalPointText.color = redColor;
         isEdgeJustFinished = false;
        

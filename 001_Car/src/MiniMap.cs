@@ -104,11 +104,15 @@ public class MiniMap : MonoBehaviour
     }
 
     /// <summary>
-    /// Until the AI-cars event fires, playerCar and rccCarController are null, so this throws on
-    /// every frame before then.
+    /// Until the AI-cars event fires, playerCar and rccCarController are null, so nothing is drawn
+    /// before then.
     /// </summary>
     private void LateUpdate()
     {
+        if (playerCar == null)
+        {
+            return;
+        }
         playerCarOnMiniMap.anchoredPosition = new Vector2(playerCar.position.x * olcek, playerCar.position.z * olcek);
         aiCar1Icon.anchoredPosition = new Vector2(aiCar1.position.x * olcek, aiCar1.position.z * olcek);
         aiCar2Icon.anchoredPosition = new Vector2(aiCar2.position.x * olcek, aiCar2.position.z * olcek);

@@ -16,6 +16,7 @@ public class NewCarAndMapController : MonoBehaviour {
     CarSelector carSelector;
     SwitchScreens switchScreens;
     WorldManager worldManager;
+    int messageFontSize;
 
     public GameObject newCarIcon;
     public GameObject newWorldIcon;
@@ -25,6 +26,7 @@ public class NewCarAndMapController : MonoBehaviour {
         carSelector = GameObject.Find("Cars").GetComponent<CarSelector>();
         switchScreens = GameObject.Find("MenuCanvas").GetComponent<SwitchScreens>();
         backgroundButton.interactable = false;
+        messageFontSize = messageText.fontSize;
     }
 
     /// <summary>
@@ -40,6 +42,7 @@ public class NewCarAndMapController : MonoBehaviour {
             case 0:
                 // count of 1 or less reads as singular, so a count of 0 shows "0 NEW CAR".
                 message = count > 1 ? count + " NEW CARS" : count + " NEW CAR";
+                messageText.fontSize = messageFontSize;
                 buttonText.text = "GO TO CAR";
                 goToButton.onClick.RemoveAllListeners();
                 goToButton.onClick.AddListener(() =>
@@ -53,6 +56,7 @@ public class NewCarAndMapController : MonoBehaviour {
                 break;
             case 1:
                 message = count > 1 ? count + " NEW MAPS" : count + " NEW MAP";
+                messageText.fontSize = messageFontSize;
                 buttonText.text = "GO TO MAP";
                 goToButton.onClick.RemoveAllListeners();
                 goToButton.onClick.AddListener(() =>
@@ -66,8 +70,7 @@ public class NewCarAndMapController : MonoBehaviour {
                 break;
             case 2:
                 message = "CHALLENGING RACES";
-                // This font size is never reset, so a car or map popup shown after this one keeps
-                // size 40.
+                // A car or map popup shown after this one sets the font size back.
                 messageText.fontSize = 40;
                 buttonText.text = "GO TO RACE";
                 goToButton.onClick.RemoveAllListeners();

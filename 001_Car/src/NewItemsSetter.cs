@@ -86,9 +86,9 @@ public class NewItemsSetter : MonoBehaviour
     }
 
     private void DealWithCategoryItemCountIconOnProductClick(TuneType.tuneTypeEnum tuneType){
-        // Only the category whose tune type matches the clicked product recounts. For a
-        // CategoryParent button, indexHolder must still be present, or this throws.
-        if(tuneType == tuneCar.tuneType[indexHolder.index].tuneType){
+        // A CategoryParent button sums all categories, so it always recounts; a category recounts
+        // only when its tune type matches the clicked product.
+        if(buttonType == ButtonType.CategoryParent || tuneType == tuneCar.tuneType[indexHolder.index].tuneType){
             {
                 DealWithNewItemCounts();
             }

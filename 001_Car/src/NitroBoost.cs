@@ -144,9 +144,9 @@ public class NitroBoost : MonoBehaviour
 
     private void Refill()
     {
-        // The bonus is added every frame, not scaled by deltaTime, so its rate depends on the
-        // frame rate. The value can pass maxValue.
-        currentNitroValue = currentNitroValue + Time.deltaTime * refillValue + airTimeBonus * airTimeMultiplier;
+        // The bonus adds airTimeMultiplier per second for each unit of bonus; the meter stops at
+        // maxValue.
+        currentNitroValue = Mathf.Min(currentNitroValue + Time.deltaTime * (refillValue + airTimeBonus * airTimeMultiplier), maxValue);
         AirTimeAction();
         UIInputs.NitroSliderUI.value = currentNitroValue / maxValue;
     }

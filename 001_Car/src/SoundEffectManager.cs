@@ -18,7 +18,10 @@ public class SoundEffectManager : MonoBehaviour
         audioEffect = GameObject.Find("/Cars/" + CarName+"/Audio");
         
         // The list is taken once in Start; sources added later are not affected.
-        carAudios = audioEffect.GetComponentsInChildren<AudioSource>();
+        if (audioEffect != null)
+        {
+            carAudios = audioEffect.GetComponentsInChildren<AudioSource>();
+        }
     }
 
     // Update is called once per frame

@@ -508,7 +508,7 @@ public class TrackBuildRTerrain {
         int terrainWidth = data.heightmapWidth; int terrainHeight = data.heightmapHeight;
 
         float heightScale = terrain.terrainData.heightmapScale.y;
-        float terrainHeightOffset = terrain.transform.position.y / heightScale;
+        float terrainHeightOffset = track.transform.position.y - terrain.transform.position.y;
         
         float trackConform = track.conformAccuracy;
 
@@ -546,8 +546,8 @@ public class TrackBuildRTerrain {
 				z = Mathf.Clamp(z, 0, terrainHeight - 1);
 
 				// The normalised sample is scaled back to world units by the terrain height, then
-				// the terrain offset is removed and conformAccuracy is added as a lift above the
-				// ground.
+				// the track's height above the terrain is removed, as points are relative to the
+				// track, and conformAccuracy is added as a lift above the ground.
 				npos.y = (terrainHeights[z, x] * terrain.terrainData.size.y) - terrainHeightOffset + trackConform;
 
 				ni.position = npos;

@@ -113,6 +113,7 @@ public class ghostGoal : MonoBehaviour
         // Stores the file name so Awake can reload the best lap next time.
         PlayerPrefs.SetString("bestLapFile", bestLapFile);
         myGhostMonitor.onFileSaved -= new ghostMonitor.onSaveToSingleFile(onSaveCompleted);
+        myGhostMonitor.onReplayLoaded -= new ghostMonitor.onCacheFromFile(onLoadCompleted);
     }
     
 }

@@ -10,6 +10,11 @@ namespace UnityEngine
             return a + (b - a) * Clamp(t, 0f, 1f);
         }
 
+        public static float Min(float a, float b)
+        {
+            return a < b ? a : b;
+        }
+
         public static float Abs(float f)
         {
             return Math.Abs(f);
