@@ -29,12 +29,12 @@ public class DetectCollisionOnBody : MonoBehaviour
         if (collision.tag != "CheckPoint")
         {
             contacts++;
-        }
-        if (collision.tag != "CheckPoint" && flag)
-        {
-            isColliding = true;
-            // flag stops isColliding being set again until the last collider leaves.
-            flag = false;
+            if (flag)
+            {
+                isColliding = true;
+                // flag stops isColliding being set again until the last collider leaves.
+                flag = false;
+            }
         }
        
     }
