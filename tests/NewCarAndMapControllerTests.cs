@@ -6,8 +6,11 @@ public class NewCarAndMapControllerTests : MenuTest
     public void NewCarsPopupGoesToTheCar()
     {
         LoadMenu();
+        popup.HandleNewUnlockedPopupAction(2, 0, 0);
         popup.HandleNewUnlockedPopupAction(0, 1, 2);
         Assert.Equal("2 NEW CARS", popup.messageText.text);
+        // The Text's own size, though the map popup opened the hidden popup before its Awake.
+        Assert.Equal(14, popup.messageText.fontSize);
         Assert.Equal("2 NEW CARS", popup.messagePopText.text);
         Assert.Equal("GO TO CAR", popup.buttonText.text);
         Assert.True(popup.newCarIcon.activeSelf);

@@ -26,7 +26,6 @@ public class NewCarAndMapController : MonoBehaviour {
         carSelector = GameObject.Find("Cars").GetComponent<CarSelector>();
         switchScreens = GameObject.Find("MenuCanvas").GetComponent<SwitchScreens>();
         backgroundButton.interactable = false;
-        messageFontSize = messageText.fontSize;
     }
 
     /// <summary>
@@ -35,6 +34,12 @@ public class NewCarAndMapController : MonoBehaviour {
     /// </summary>
     public void HandleNewUnlockedPopupAction(int newItemType, int itemIndex, int count){
         string message = null;
+        // Taken on the first call, before a challenging-races popup changes it; a popup that starts
+        // hidden is shown by this call before its Awake runs.
+        if (messageFontSize == 0)
+        {
+            messageFontSize = messageText.fontSize;
+        }
         // Listeners are cleared so earlier popups' go-to actions do not run as well.
         goToButton.onClick.RemoveAllListeners();
         switch (newItemType)
