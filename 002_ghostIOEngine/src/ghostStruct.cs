@@ -20,7 +20,6 @@ public struct ghostStruct {
         this.scalex = passedTransform.localScale.x;
         this.scaley = passedTransform.localScale.y;
         this.scalez = passedTransform.localScale.z;
-        return;
     }
     public ghostStruct(Vector3 _position,Vector3 _scale,Quaternion _rotation)
     {
@@ -31,6 +30,5 @@ public struct ghostStruct {
         this.scalex = _scale.x;
         this.scaley = _scale.y;
         this.scalez = _scale.z;
-        return;
     }
 }

@@ -23,12 +23,10 @@ public class ghostThread
     {
         get
         {
-            bool tmp;
             lock (m_Handle)
             {
-                tmp = m_IsDone;
+                return m_IsDone;
             }
-            return tmp;
         }
         set
         {
