@@ -127,7 +127,7 @@ public class TrackBuildRTerrain {
 
 
 					for (int i2 = 0; i2 < lineLength; i2++) {
-						var sr = (float)i2 / (float)lineLength;
+						var sr = (float)i2 / lineLength;
 
 						int xx = (Mathf.RoundToInt(Mathf.Lerp(plx, prx, sr)));
 						int yy = (Mathf.RoundToInt(Mathf.Lerp(plz, prz, sr)));
@@ -137,7 +137,7 @@ public class TrackBuildRTerrain {
 						// The crown follows a half sine across the road: 0 at both edges and the
 						// full spc at the centre (sr = 0.5). It is divided by heightScale to
 						// convert world units to normalised height.
-						float crownPos = Mathf.Sin(sr * 3.1415927f) * spc / heightScale;
+						float crownPos = Mathf.Sin(sr * Mathf.PI) * spc / heightScale;
 						float value = Mathf.Lerp(fhl, fhr, sr) + crownPos;
 
 						var pp = heightSpotSearch[yy, xx];
@@ -167,7 +167,7 @@ public class TrackBuildRTerrain {
 
 
 					for (int i2 = 0; i2 < mlineLength; i2++) {
-						var sr = (float)i2 / (float)mlineLength;
+						var sr = (float)i2 / mlineLength;
 
 						int xx = (Mathf.RoundToInt(Mathf.Lerp(plmx, ptlx, sr)));
 						int yy = (Mathf.RoundToInt(Mathf.Lerp(plmz, ptlz, sr)));
@@ -179,9 +179,9 @@ public class TrackBuildRTerrain {
 						float targetHeight = Mathf.Lerp(terrainHeights[yy, xx], fhl, percent);
 
                         int filled = heightSpotSearch[yy, xx];
-                        float satminter = fillHeights[yy, xx];
+                        float storedHeight = fillHeights[yy, xx];
 
-                        float min = Mathf.Abs(satminter - fhl);
+                        float min = Mathf.Abs(storedHeight - fhl);
                         float targetMin = Mathf.Abs(targetHeight - fhl);
 
                         // A blend value is written only on non-road cells, and only when it is
@@ -208,7 +208,7 @@ public class TrackBuildRTerrain {
 
 
 					for (int i2 = 0; i2 < mlineLengthR; i2++) {
-						var sr = (float)i2 / (float)mlineLengthR;
+						var sr = (float)i2 / mlineLengthR;
 
 						int xx = (Mathf.RoundToInt(Mathf.Lerp(prmx, ptrx, sr)));
 						int yy = (Mathf.RoundToInt(Mathf.Lerp(prmz, ptrz, sr)));
@@ -220,9 +220,9 @@ public class TrackBuildRTerrain {
 						float targetHeight = Mathf.Lerp(terrainHeights[yy, xx], fhr, percent);
 
 						int filled = heightSpotSearch[yy, xx];
-						float satminter = fillHeights[yy, xx];
+						float storedHeight = fillHeights[yy, xx];
 
-						float min = Mathf.Abs(satminter - fhr);
+						float min = Mathf.Abs(storedHeight - fhr);
 						float targetMin = Mathf.Abs(targetHeight - fhr);
 
 						if (targetMin < min && filled == 0) {
@@ -367,14 +367,14 @@ public class TrackBuildRTerrain {
 
 
 				for (int i2 = 0; i2 < lineLength; i2++) {
-					var sr = (float)i2 / (float)lineLength;
+					var sr = (float)i2 / lineLength;
 
 					int xx = (Mathf.RoundToInt(Mathf.Lerp(plx, prx, sr)));
 					int yy = (Mathf.RoundToInt(Mathf.Lerp(plz, prz, sr)));
 
 					if (xx < 0 || yy < 0 || xx >= terrainWidth || yy >= terrainHeight) continue;
 
-					float crownPos = Mathf.Sin(sr * 3.1415927f) * spc / heightScale;
+					float crownPos = Mathf.Sin(sr * Mathf.PI) * spc / heightScale;
 					float value = Mathf.Lerp(fhl, fhr, sr) + crownPos;
 
 					// Overlapping cross lines keep the lowest road height, as in the full-track
@@ -401,7 +401,7 @@ public class TrackBuildRTerrain {
 
 
 				for (int i2 = 0; i2 < mlineLength; i2++) {
-					var sr = (float)i2 / (float)mlineLength;
+					var sr = (float)i2 / mlineLength;
 
 					int xx = (Mathf.RoundToInt(Mathf.Lerp(plmx, ptlx, sr)));
 					int yy = (Mathf.RoundToInt(Mathf.Lerp(plmz, ptlz, sr)));
@@ -413,9 +413,9 @@ public class TrackBuildRTerrain {
 					float targetHeight = Mathf.Lerp(terrainHeights[yy, xx], fhl, percent);
 
 					int filled = heightSpotSearch[yy, xx];
-					float satminter = fillHeights[yy, xx];
+					float storedHeight = fillHeights[yy, xx];
 
-					float min = Mathf.Abs(satminter - fhl);
+					float min = Mathf.Abs(storedHeight - fhl);
 					float targetMin = Mathf.Abs(targetHeight - fhl);
 
 					// Road cells (filled == 1) are left untouched by the blend bands.
@@ -439,7 +439,7 @@ public class TrackBuildRTerrain {
 
 
 				for (int i2 = 0; i2 < mlineLengthR; i2++) {
-					var sr = (float)i2 / (float)mlineLengthR;
+					var sr = (float)i2 / mlineLengthR;
 
 					int xx = (Mathf.RoundToInt(Mathf.Lerp(prmx, ptrx, sr)));
 					int yy = (Mathf.RoundToInt(Mathf.Lerp(prmz, ptrz, sr)));
@@ -451,9 +451,9 @@ public class TrackBuildRTerrain {
 					float targetHeight = Mathf.Lerp(terrainHeights[yy, xx], fhr, percent);
 
 					int filled = heightSpotSearch[yy, xx];
-					float satminter = fillHeights[yy, xx];
+					float storedHeight = fillHeights[yy, xx];
 
-					float min = Mathf.Abs(satminter - fhr);
+					float min = Mathf.Abs(storedHeight - fhr);
 					float targetMin = Mathf.Abs(targetHeight - fhr);
 
 					if (targetMin < min && filled == 0) {
