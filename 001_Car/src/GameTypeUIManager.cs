@@ -217,9 +217,9 @@ public class GameTypeUIManager : MonoBehaviour {
 		timeDifferenceTextCanvasGroup.gameObject.SetActive (true);
 		// The first field is whole seconds wrapped at 60 and the second is hundredths, so 3.25
 		// shows +03:25.
-		int minutes = (int)_time % 60;
-		int seconds = ((int)(_time*100)) % 100;
-		timeDifferenceText.text = string.Format ("+{0:00}:{1:00}", minutes, seconds);
+		int seconds = (int)_time % 60;
+		int hundredths = ((int)(_time*100)) % 100;
+		timeDifferenceText.text = string.Format ("+{0:00}:{1:00}", seconds, hundredths);
 		if (isTimeDifferenceCouroutinePlaying) {
 			StopCoroutine (timeDifferenceTextAnimation_co);
 			isTimeDifferenceCouroutinePlaying = false;
@@ -258,10 +258,10 @@ public class GameTypeUIManager : MonoBehaviour {
 				currentTime -= Time.deltaTime;
 				// Whole minutes, seconds within the minute, then hundredths; 75.37 left shows
 				// 01:15:37.
-				int milli_minutes = (int)currentTime / 60;
-				int milli_seconds = ((int)currentTime) % 60;
-				int milli_milliSeconds = ((int)(currentTime*100)) % 100;
-				currentTimeText = string.Format ("{0:00}:{1:00}:{2:00}", milli_minutes, milli_seconds, milli_milliSeconds);
+				int minutes = (int)currentTime / 60;
+				int seconds = ((int)currentTime) % 60;
+				int hundredths = ((int)(currentTime*100)) % 100;
+				currentTimeText = string.Format ("{0:00}:{1:00}:{2:00}", minutes, seconds, hundredths);
 				countdownText.text = currentTimeText;
 			} else {
 				// Once time reaches zero, isRaceFinished keeps GameOver(false) to a single call

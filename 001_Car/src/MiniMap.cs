@@ -71,10 +71,10 @@ public class MiniMap : MonoBehaviour
 
         //////////// Finish
         GameObject minimapEnd = transform.FindChild("First Pivot/Pivot/MinimapEnd").gameObject;
-        Transform goStart = GameObject.Find("Finish MiniMap").transform;
-        float pozXEnd = goStart.position.x * olcek;
-        float pozZEnd = goStart.position.z * olcek;
-        float rotEnd = goStart.eulerAngles.y;
+        Transform goEnd = GameObject.Find("Finish MiniMap").transform;
+        float pozXEnd = goEnd.position.x * olcek;
+        float pozZEnd = goEnd.position.z * olcek;
+        float rotEnd = goEnd.eulerAngles.y;
         minimapEnd.GetComponent<Image>().rectTransform.anchoredPosition = new Vector2(pozXEnd, pozZEnd);
         minimapEnd.GetComponent<Image>().rectTransform.eulerAngles = new Vector3(0f, 0f, 90f - rotEnd);
     }
