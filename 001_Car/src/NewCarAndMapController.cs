@@ -125,8 +125,7 @@ public class NewCarAndMapController : MonoBehaviour {
     void GoToMap(int mapIndex)
     {
         switchScreens.switchScreenToSelectLevel();
-        // Looked up after the screen switch, probably because the panel must be active to be found
-        // by path.
+        // Looked up after the screen switch, as GameObject.Find finds active objects only.
         worldManager = GameObject.Find("MenuCanvas/Maps Panel/Select Track Screen").GetComponent<WorldManager>();
         worldManager.GoToWorld(mapIndex);
     }
@@ -147,10 +146,6 @@ public class NewCarAndMapController : MonoBehaviour {
         trackManager.SlideToEndOfContent();
     }
 
-    /// <summary>
-    /// The three sound methods below are public with no callers here, likely so animation events or
-    /// UI can play them.
-    /// </summary>
     public void PlayNewUnlockSoundFX(){
         AudioManager.Instance.PlayNewUnlock();
     }

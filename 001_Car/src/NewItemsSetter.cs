@@ -65,8 +65,7 @@ public class NewItemsSetter : MonoBehaviour
     {
         IList list = carSpecs.tuneTypeDict[item.tuneType];
         TuneBase[] productList = carSpecs.GetTuneBaseArrayForCar(list);
-        int NewItemCountForCategory = newItemsManager.GetNewItemCount(carSpecs, item.tuneType, productList);
-        return NewItemCountForCategory;
+        return newItemsManager.GetNewItemCount(carSpecs, item.tuneType, productList);
     }
 
     void SetNewItemCountIconVisibility(int totalNewItems)
